@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members and behaves exactly like WalkerBase.
+/// </summary>
+public class PathWalker : WalkerBase
+{
+	
+}

@@ -1,0 +1,7 @@
+namespace SpriteParticleEmitter
+{
+	/// <summary>
+	/// Takes no arguments and returns nothing.
+	/// </summary>
+	public delegate void SimpleEvent();
+}
