@@ -260,7 +260,7 @@ namespace Bratavo.Solvebex.Definitto
 				// The build type is looked up in settings to learn its category; the per-category
 				// "last used" field is updated together with the active one.
 				var bt = settings![value];
-				if (bt == null) Logger.ThrowException(this, "Build type is not available: {0}", bt);
+				if (bt == null) Logger.ThrowException(this, "Build type is not available: {0}", value);
 				// The chained assignment sets the active ID and also the remembered ID of its
 				// category, e.g. choosing a development type updates DevelopmentBuildTypeId too.
 				if (bt.CategoryId == BuildCategoryId.Development) DevelopmentBuildTypeId = _ActiveBuildTypeId = value;
