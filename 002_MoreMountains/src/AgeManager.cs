@@ -28,3 +28,23 @@ public enum Ages
 	Pompeii,
 	Egypt
 }
+
+/// <summary>
+/// Whether the age may be switched, and the sound of the current floor type.
+/// </summary>
+public class AgeManager : MonoBehaviour
+{
+	public bool canSwitchAge;
+	public string currentFloorTypeSoundName;
+	public float currentFloorTypeSoundVolume = 1f;
+
+	public static string CurrentFloorTypeSoundName()
+	{
+		return PersistentSingleton<AgeManager>.Instance.currentFloorTypeSoundName;
+	}
+
+	public static float CurrentFloorTypeSoundVolume()
+	{
+		return PersistentSingleton<AgeManager>.Instance.currentFloorTypeSoundVolume;
+	}
+}

@@ -181,7 +181,7 @@ public static class ZENDATRAUtils {
     }
 
     public static T MoveComponent<T>(this T comp, GameObject newParent) where T: Component {
-        GameObject go = comp.gameObject;
+        GameObject go = newParent;
         T component = go.AddComponent<T>().GetCopyOf(comp);
         UnityEngine.Object.Destroy(comp);
         return component;

@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -41,26 +43,35 @@ namespace UnityEngine
             {
                 if (_enabled == value) return;
                 _enabled = value;
-                if (awake) Send(value ? "OnEnable" : "OnDisable");
+                if (awake && gameObject.activeSelf) Send(value ? "OnEnable" : "OnDisable");
             }
         }
 
         /// <summary>True while it gets the frame's messages: alive, awake and enabled.</summary>
-        internal bool Active => this && awake && _enabled;
+        internal bool Active => this && awake && _enabled && gameObject.activeSelf;
 
+        /// <summary>Awake once, then OnEnable, for a behaviour of an active object in the scene.</summary>
         internal void Awaken()
         {
-            if (!gameObject.InScene) return;
-            awake = true;
-            Send("Awake");
+            if (!gameObject.InScene || !gameObject.activeSelf) return;
+            if (!awake)
+            {
+                awake = true;
+                Send("Awake");
+            }
             if (_enabled && this) Send("OnEnable");
+        }
+
+        internal void Deactivate()
+        {
+            if (awake && _enabled) Send("OnDisable");
         }
 
         internal override void Dispose()
         {
             if (awake)
             {
-                if (_enabled) Send("OnDisable");
+                if (_enabled && gameObject.activeSelf) Send("OnDisable");
                 Send("OnDestroy");
             }
             base.Dispose();

@@ -1,5 +1,6 @@
-// Stand-in for the engine's GameObject: components, tag, layer, the scene it lives in, and the
-// scene's search. A game object loaded from Resources (a prefab) is in no scene and gets no messages.
+// Stand-in for the engine's GameObject: components, tag, layer, its own active state, the scene it
+// lives in, and the scene's search. A game object loaded from Resources (a prefab) is in no scene and
+// gets no messages. The active state of parents is not applied to their children.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +32,21 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public bool activeSelf { get; private set; } = true;
+
+        /// <summary>
+        /// An inactive object's behaviours get no messages; activating it wakes those that are not
+        /// awake yet, as the engine does for an object built inactive and then activated.
+        /// </summary>
+        public void SetActive(bool value)
+        {
+            if (activeSelf == value) return;
+            activeSelf = value;
+            foreach (var behaviour in components.OfType<Behaviour>().ToArray())
+                if (value) behaviour.Awaken();
+                else behaviour.Deactivate();
+        }
+
         public Scene scene => inScene ? new Scene(Scene.ActiveSceneName) : default;
 
         public Transform transform => (Transform)components[0];
@@ -50,11 +66,14 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.gameObject = this;
+            Serializer.SetDefaults(component);
             components.Add(component);
             return component;
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>()
         {
@@ -78,13 +97,14 @@ namespace UnityEngine
             return default;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag) => sceneObjects.Where(go => go.tag == tag).ToArray();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => sceneObjects.Where(go => go.activeSelf && go.tag == tag).ToArray();
 
-        /// <summary>The game objects of the scene, or their components, of the given type.</summary>
-        internal static IEnumerable<Object> SceneObjects(Type type) =>
-            type.IsAssignableFrom(typeof(GameObject))
-                ? sceneObjects.ToArray()
-                : sceneObjects.ToArray().SelectMany(go => go.components.ToArray()).Where(type.IsInstanceOfType);
+        /// <summary>The active game objects of the scene, or their components, of the given type.</summary>
+        internal static IEnumerable<Object> SceneObjects(Type type)
+        {
+            var active = sceneObjects.Where(go => go.activeSelf).ToArray();
+            return type.IsAssignableFrom(typeof(GameObject)) ? active : active.SelectMany(go => go.components.ToArray()).Where(type.IsInstanceOfType);
+        }
 
         internal override Object Clone()
         {

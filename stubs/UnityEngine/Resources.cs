@@ -62,9 +62,31 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!field.IsInitOnly && !field.IsNotSerialized && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                    if (!field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0 && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
                         yield return field;
         }
+
+        /// <summary>
+        /// As the engine's serializer does for a new component: null strings, arrays, lists and
+        /// serializable classes in serialized fields become empty ones.
+        /// </summary>
+        internal static void SetDefaults(object target)
+        {
+            foreach (var field in Fields(target.GetType()))
+            {
+                var type = field.FieldType;
+                if (field.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType) continue;
+                if (type == typeof(string)) field.SetValue(target, "");
+                else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                else if (type.IsDefined(typeof(SerializableAttribute), false) || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    field.SetValue(target, Create(type));
+            }
+        }
+
+        static object Create(Type type) =>
+            type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true)
+                : RuntimeHelpers.GetUninitializedObject(type);
 
         internal static Type FindType(string fullName) =>
             AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null)
@@ -99,9 +121,7 @@ namespace UnityEngine
                 for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
                 return array;
             }
-            var obj = type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(type, true)
-                : RuntimeHelpers.GetUninitializedObject(type);
+            var obj = Create(type);
             Fill(obj, json, received);
             if (obj is ISerializationCallbackReceiver receiver) received.Add(receiver);
             return obj;
