@@ -47,7 +47,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>True while it gets the frame's messages: alive, awake and enabled.</summary>
+        /// <summary>True while it gets the frame's messages: alive, awake, enabled, on an active object.</summary>
         internal bool Active => this && awake && _enabled && gameObject.activeSelf;
 
         /// <summary>Awake once, then OnEnable, for a behaviour of an active object in the scene.</summary>
