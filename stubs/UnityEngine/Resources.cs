@@ -78,10 +78,12 @@ namespace UnityEngine
                 if (field.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType) continue;
                 if (type == typeof(string)) field.SetValue(target, "");
                 else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
-                else if (type.IsDefined(typeof(SerializableAttribute), false) || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                else if (type.IsDefined(typeof(SerializableAttribute), false) || IsList(type))
                     field.SetValue(target, Create(type));
             }
         }
+
+        static bool IsList(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 
         static object Create(Type type) =>
             type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
@@ -107,7 +109,7 @@ namespace UnityEngine
             if (type.IsEnum) return Enum.Parse(type, json.GetString());
             if (type == typeof(bool)) return json.GetBoolean();
             if (type.IsPrimitive) return Convert.ChangeType(json.GetDouble(), type, CultureInfo.InvariantCulture);
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (type.IsArray || IsList(type))
             {
                 var elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 var items = json.EnumerateArray().Select(item => Read(item, elementType, received)).ToList();
