@@ -216,6 +216,8 @@ public class DefinesTests
         Assert.False(gamma.CanBeDisabled(BuildTypeId.Development, PlatformId.Windows));
         Assert.Throws<InvalidOperationException>(() => gamma.SetEnabled(BuildTypeId.Release, PlatformId.Linux));
         Assert.DoesNotContain("GAMMA", main.ActiveDefineStrings);
+        gamma.SetEnabled(BuildTypeId.Development, PlatformId.Windows, false, raw: true);
+        Assert.False(gamma.IsEnabled(BuildTypeId.Development, PlatformId.Windows, raw: true));
 
         var ownerless = new Define(null, "LOOSE");
         Assert.False(ownerless.IsValid);

@@ -598,9 +598,9 @@ namespace Bratavo.Solvebex.Definitto
 
             // Returns early if every pair is already enabled, or when disabling and no pair is
             // enabled, so no events fire.
-            if (enabled && _DoGetEnabled(buildTypeIds, platformIds))
+            if (enabled && _DoGetEnabled(buildTypeIds, platformIds, raw: raw))
                 return;
-            if (!enabled && !_DoGetEnabled(buildTypeIds, platformIds, AggregationPolicy.Any))
+            if (!enabled && !_DoGetEnabled(buildTypeIds, platformIds, AggregationPolicy.Any, raw))
                 return;
 
             var stn = DefinittoSettings.Instance;
@@ -624,11 +624,11 @@ namespace Bratavo.Solvebex.Definitto
 
                     // This calls the cached single-pair IsEnabled, so the cache entry must be
                     // removed below after each change.
-                    if (IsEnabled(buildTypeId, platformId) != enabled)
+                    if (IsEnabled(buildTypeId, platformId, raw: raw) != enabled)
                     {
                         if (!enabled)
                         {
-                            if (!CanBeDisabled(buildTypeId, platformId) || _States == null || _States.Count == 0)
+                            if (!CanBeDisabled(buildTypeId, platformId, raw) || _States == null || _States.Count == 0)
                                 continue;
 
                             // The play mode check comes after the no-op checks, so requests that

@@ -249,8 +249,10 @@ namespace Bratavo.Solvebex.Definitto
 		{
 			get
 			{
-				// Unlike the other indexers there is no None check here, so None can match an
-				// entry whose Id was left unassigned.
+				// None is probably a dummy and can't be found specifically
+				if (id == BuildCategoryId.None)
+					return null;
+				
 				if (_BuildCategories == null || _BuildCategories.Length == 0)
 					return null;
 				
