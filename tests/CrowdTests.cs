@@ -34,6 +34,7 @@ public class CrowdTests : SceneFixture
 
         Frames(1);
         Assert.Equal(new Vector3(2, 2, 2), go.transform.localScale);
+        Assert.InRange(movement.animSpeedMultiplier, 0f, 1f);
         Frames(1);
 
         var scale = go.transform.localScale;
@@ -50,6 +51,11 @@ public class CrowdTests : SceneFixture
         Assert.InRange(colour.r, (byte)0, (byte)200);
         Assert.InRange(colour.g - colour.r / 2, -1, 1);
         Assert.InRange(colour.b - colour.r / 4, -1, 1);
+
+        var crowd = go.GetComponent<CrowdRandomizer>();
+        crowd.scaleMultiplierMin = crowd.scaleMultiplierMax = new Vector3(1.5f, 1.5f, 1f);
+        crowd.RandomizeCrowd();
+        Assert.Equal(new Vector3(3, 3, 2), go.transform.localScale);
     }
 
     [Fact]
@@ -66,6 +72,18 @@ public class CrowdTests : SceneFixture
         Assert.NotEqual(first, second);
         Frames(25);
         Assert.NotEqual(second, movement.MovementSpeed);
+
+        // Randomizing again restarts the delay rather than adding a second chain of changes.
+        Frames(10);
+        go.GetComponent<CrowdRandomizer>().RandomizeCrowd();
+        int changes = 0;
+        for (int i = 0; i < 35; i++)
+        {
+            var before = movement.MovementSpeed;
+            Frames(1);
+            if (movement.MovementSpeed != before) changes++;
+        }
+        Assert.Equal(1, changes);
     }
 
     class RecordingCrowdElement : PoolableCrowdElement

@@ -94,7 +94,7 @@ public class UtilsTests : SceneFixture
         Assert.Equal(Ages.Bourbon, ZENDATRAUtils.GetAgeFromString("Bourbon"));
         Assert.Equal(Ages.Pompeii, ZENDATRAUtils.GetAgeFromString("Pompeii"));
         Assert.Equal(Ages.Present, ZENDATRAUtils.GetAgeFromString("egypt"));
-        Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 30, DateTimeKind.Local), 86430.0.GetLocalGPSTime());
+        Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 30, DateTimeKind.Utc), 86430.0.GetLocalGPSTime().ToUniversalTime());
 
         Assert.True(new Condition().IsEmpty());
         Assert.False(new Condition { acceptedTags = new[] { "Player" } }.IsEmpty());

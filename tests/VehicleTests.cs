@@ -101,6 +101,13 @@ public class VehicleTests : SceneFixture
         body.velocity = new Vector2(0.1f, 0);
         vehicle.AccelerateVehicle();
         Assert.Equal(-0.05f, body.velocity.x, 4);
+        body.velocity = new Vector2(-4.9f, 0);
+        vehicle.AccelerateVehicle();
+        Assert.Equal(-5f, body.velocity.x);
+        vehicle.reverse = false;
+        body.velocity = Vector2.zero;
+        vehicle.AccelerateVehicle();
+        Assert.Equal(0f, body.velocity.x);
 
         vehicle.setHorizontalAxis(0);
         body.velocity = new Vector2(-0.5f, 0);

@@ -106,7 +106,7 @@ public class CrowdRandomizer : MonoBehaviour
 												Random.Range(scaleMultiplierMin.y, scaleMultiplierMax.y),
 												Random.Range(scaleMultiplierMin.z, scaleMultiplierMax.z)
 								       );
-		transform.localScale = Vector3.Scale(transform.localScale, lastLocalScaleMultiplier);
+		transform.localScale = Vector3.Scale(cachedLocalScale, lastLocalScaleMultiplier);
 	}
 
 	public virtual void RandomizeSpeed()
@@ -116,11 +116,12 @@ public class CrowdRandomizer : MonoBehaviour
 		targetSpeed = cachedHorMov.MovementSpeed = cachedBaseSpeed * Random.Range(speedMultiplierMin, speedMultiplierMax);
 
 		// This reschedules itself, so the speed keeps changing after each random delay until
-		// OnDestroy cancels it.
+		// OnDestroy cancels it. A pending change is dropped first, so a second call keeps one chain.
+		CancelInvoke("RandomizeSpeed");
 		Invoke("RandomizeSpeed", Random.Range(speedChangeDelayMin, speedChangeDelayMax));
 	}
 
-	protected Vector3 lastLocalScaleMultiplier;
+	protected Vector3 lastLocalScaleMultiplier = Vector3.one;
 
 	public virtual void RandomizeColor()
 	{

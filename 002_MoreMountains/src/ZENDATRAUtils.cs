@@ -200,8 +200,8 @@ public static class ZENDATRAUtils {
     }
 
     public static DateTime GetLocalGPSTime(this double seconds) {
-        DateTime gpsDateTime1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local);
-        return gpsDateTime1970.AddSeconds(seconds);
+        DateTime gpsDateTime1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        return gpsDateTime1970.AddSeconds(seconds).ToLocalTime();
     }
 
     public static bool IsPrefab(this MonoBehaviour mb) {

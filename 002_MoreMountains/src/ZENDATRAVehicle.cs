@@ -351,17 +351,18 @@ public class ZENDATRAVehicle : MonoBehaviour
         else if (horizontal < 0 && grounded)
         {
             // This mirrors the forward branch for negative input. A positive velocity is first
-            // reduced by breakForce before the reverse acceleration applies.
+            // reduced by breakForce before the reverse acceleration applies, if reverse is on, up
+            // to reverseMaxSpeed.
             if (vehicleRigidbody2D.velocity.x > acceleration)
             {
                 vehicleRigidbody2D.velocity = new Vector2(vehicleRigidbody2D.velocity.x - breakForce, vehicleRigidbody2D.velocity.y);
             }
-            else
+            else if (reverse)
             {
                 vehicleRigidbody2D.velocity = new Vector2(vehicleRigidbody2D.velocity.x - acceleration, vehicleRigidbody2D.velocity.y);
-                if (vehicleRigidbody2D.velocity.x <= -maxSpeed)
+                if (vehicleRigidbody2D.velocity.x <= -reverseMaxSpeed)
                 {
-                    vehicleRigidbody2D.velocity = new Vector2(-maxSpeed, vehicleRigidbody2D.velocity.y);
+                    vehicleRigidbody2D.velocity = new Vector2(-reverseMaxSpeed, vehicleRigidbody2D.velocity.y);
                 }
             }
         }
