@@ -13,7 +13,7 @@ static class Program
         RunScene();
     }
 
-    /// <summary>Part 001: the main defines list of the project, edited as the editor would.</summary>
+    /// <summary>The main defines list of the project, edited as the editor would.</summary>
     static void RunDefines()
     {
         var defines = Defines.Main;
@@ -39,7 +39,7 @@ static class Program
                           $"[{string.Join(", ", defines.ActiveDefineStrings)}]");
 
     /// <summary>
-    /// Part 002: a scene as the engine would load it. Objects whose scripts read their settings in
+    /// A scene as the engine would load it. Objects whose scripts read their settings in
     /// Awake are built inactive, set up as the inspector would, then activated.
     /// </summary>
     static void RunScene()

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts each test of part 002 on an empty scene in edit mode, as loading an empty scene would.
+/// Starts each test of the gameplay scripts on an empty scene in edit mode, as loading an empty
+/// scene would.
 /// </summary>
 public abstract class SceneFixture
 {
