@@ -40,8 +40,8 @@ namespace Bratavo.Solvebex.Definitto
                 }
 
                 // Both failure paths log and return null, so callers must handle a null category.
-                var stn = DefinittoSettings.Instance;
-                if (!stn)
+                var settings = DefinittoSettings.Instance;
+                if (!settings)
                 {
                     Logger.Error("System settings are not available.");
                     return null;
@@ -49,7 +49,7 @@ namespace Bratavo.Solvebex.Definitto
 
                 // The category is looked up by identifier each time, not stored, so renaming it in
                 // the settings is seen at once.
-                return stn[_CategoryId];
+                return settings[_CategoryId];
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bratavo.Solvebex.Definitto;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -200,15 +199,15 @@ namespace Bratavo.Solvebex.Definitto
                 if (_IsBuiltInCache != null)
                     return (bool)_IsBuiltInCache;
 
-                var stn = DefinittoSettings.Instance;
-                if (!stn)
+                var settings = DefinittoSettings.Instance;
+                if (!settings)
                 {
                     Logger.Error(_Owner, "System settings are not available. The installation may be corrupted. " +
                         "Try reloading Unity and reinstall Definitto if the issue persists.");
                     return false;
                 }
 
-                if (!stn.BuiltInDefines)
+                if (!settings.BuiltInDefines)
                     return false;
 
                 // Defines owned by the built-in list itself are never counted as built in, which
@@ -216,7 +215,7 @@ namespace Bratavo.Solvebex.Definitto
                 if (_Owner.IsBuiltIn)
                     return false;
 
-                return (bool)(_IsBuiltInCache = stn.BuiltInDefines.Contains(_Name, false));
+                return (bool)(_IsBuiltInCache = settings.BuiltInDefines.Contains(_Name, false));
             }
         }
 
@@ -265,8 +264,8 @@ namespace Bratavo.Solvebex.Definitto
             AggregationPolicy policy = AggregationPolicy.All,
             bool raw = false)
         {
-            var stn = DefinittoSettings.Instance;
-			if (!stn)
+            var settings = DefinittoSettings.Instance;
+			if (!settings)
 			{
 				Logger.Error(_Owner, "System settings are not available. The installation may be corrupted. " +
 					"Try reloading Unity and reinstall Definitto if the issue persists.");
@@ -288,7 +287,7 @@ namespace Bratavo.Solvebex.Definitto
             // no local states.
             if (IsBuiltIn)
             {
-                if (stn.BuiltInDefines[_Name].IsEnabled(buildTypeIds, platformTypes, policy, false))
+                if (settings.BuiltInDefines[_Name].IsEnabled(buildTypeIds, platformTypes, policy, false))
                     return true;
             }
 
@@ -530,8 +529,8 @@ namespace Bratavo.Solvebex.Definitto
 		///	<param name="raw">Whether to disregard validity and muted state.</param>
         public bool CanBeDisabled(BuildTypeId buildTypeId, PlatformId platformId, bool raw = false)
         {
-            var stn = DefinittoSettings.Instance;
-            if (!stn)
+            var settings = DefinittoSettings.Instance;
+            if (!settings)
             {
                 Logger.Error(_Owner, "System settings are not available. The installation may be corrupted. " +
                     "Try reloading Unity and reinstall Definitto if the issue persists.");
@@ -569,7 +568,7 @@ namespace Bratavo.Solvebex.Definitto
 
             // A state that comes from the built-in list cannot be removed locally, so such a pair
             // is reported as not removable.
-            if (IsBuiltIn && stn.BuiltInDefines.IsDefineEnabled(_Name, buildTypeId, platformId, AggregationPolicy.All, false, false))
+            if (IsBuiltIn && settings.BuiltInDefines.IsDefineEnabled(_Name, buildTypeId, platformId, AggregationPolicy.All, false, false))
                 return false;
 
             // Check if the define isn't muted or isn't invalid.
@@ -603,8 +602,8 @@ namespace Bratavo.Solvebex.Definitto
             if (!enabled && !_DoGetEnabled(buildTypeIds, platformIds, AggregationPolicy.Any, raw))
                 return;
 
-            var stn = DefinittoSettings.Instance;
-			if (!stn)
+            var settings = DefinittoSettings.Instance;
+			if (!settings)
 			{
 				Logger.Error(_Owner, "System settings are not available. The installation may be corrupted. " +
 					"Try reloading Unity and reinstall Definitto if the issue persists.");

@@ -64,7 +64,7 @@ namespace Bratavo.Solvebex.Definitto
 			set
 			{
 				// Assigned yet or no changes?
-				if ((object)value == (object)_Owner)
+				if (value == _Owner)
 					return;
 				
 				// Already assigned to another owner?

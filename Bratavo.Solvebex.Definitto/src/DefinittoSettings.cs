@@ -207,10 +207,6 @@ namespace Bratavo.Solvebex.Definitto
 				return;
 			}
 			
-			// Touch the serialized arrays
-			_ = _BuildTypes;
-			_ = _Platforms;
-			
 			// Initialized
 			_IsFullyLoaded = true;
 			
