@@ -148,7 +148,7 @@ public static class ZENDATRAUtils {
     }
 
     public static string GetLocalizedStringFormat(string localizedFormatStringRef, params object[] args) {
-        LocalizationTable table = GlobalGameSettings.Instance.globalLocalizedTextTable as PixelCrushers.DialogueSystem.LocalizationTable;
+        LocalizationTable table = GlobalGameSettings.Instance.globalLocalizedTextTable;
         return string.Format(table[localizedFormatStringRef], args);
     }
     
@@ -181,8 +181,7 @@ public static class ZENDATRAUtils {
     }
 
     public static T MoveComponent<T>(this T comp, GameObject newParent) where T: Component {
-        GameObject go = newParent;
-        T component = go.AddComponent<T>().GetCopyOf(comp);
+        T component = newParent.AddComponent<T>().GetCopyOf(comp);
         UnityEngine.Object.Destroy(comp);
         return component;
     }
@@ -196,7 +195,7 @@ public static class ZENDATRAUtils {
         {
             field.SetValue(dst, field.GetValue(original));
         }
-        return dst as T;
+        return dst;
     }
 
     public static DateTime GetLocalGPSTime(this double seconds) {

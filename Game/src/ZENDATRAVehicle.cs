@@ -106,8 +106,8 @@ public class ZENDATRAVehicle : MonoBehaviour
     }
 
     public virtual MoreMountains.CorgiEngine.Character.FacingDirections GetDriverFacing() {
-        // Positive vehicleFacing maps to enum value 1 and anything else maps to 0.
-        return (MoreMountains.CorgiEngine.Character.FacingDirections)((vehicleFacing > 0) ? 1 : 0);
+        // Positive vehicleFacing faces right and anything else faces left.
+        return (vehicleFacing > 0) ? MoreMountains.CorgiEngine.Character.FacingDirections.Right : MoreMountains.CorgiEngine.Character.FacingDirections.Left;
     }
 
     void Awake()
